@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of every screen that GameNavigationController opens.
+/// </summary>
+public class BasePanel : MonoBehaviour {
+}
