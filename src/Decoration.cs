@@ -289,8 +289,10 @@ public class Decoration : BasePanel
         // remove old texture
         if (Singleton<GameManager>.Instance.coffeeImage != null) Destroy(Singleton<GameManager>.Instance.coffeeImage);
 
-        // A separate copy is stored, so later captures into tex do not change the eaten image.
+        // A separate copy is stored, so later captures into tex do not change the eaten image; the
+        // capture itself is released.
         Singleton<GameManager>.Instance.coffeeImage = UnityEngine.Object.Instantiate(tex) as Texture2D;
+        Destroy(tex);
         mpaint.GetComponent<Renderer>().material.mainTexture = Singleton<GameManager>.Instance.coffeeImage;
         mpaint.gameObject.GetComponent<EatingPaint>().InitializeEverything();
         mpaint.gameObject.GetComponent<EatingPaint>().ReadCurrentCustomBrush();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using unitycoder_EatingPaint;
 using Xunit;
@@ -175,6 +176,7 @@ public class JobTests : IDisposable {
         Assert.Same(picture, game.Find("EatingPaint").GetComponent<Renderer>().material.mainTexture);
         Assert.True(game.Find("EatingPaint").GetComponent<EatingPaint>().enabled);
         Assert.True(Shown("FinalBtns"));
+        Assert.True(typeof(Decoration).GetField("tex", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.Top.GetComponent<Decoration>()) as Texture2D == null);
         Run("tap RateUsBtn", "tap ShareBtn");
         Assert.Contains("open url: market://details?id=", printed.ToString());
         Assert.Contains("share sheet: ", printed.ToString());
