@@ -21,8 +21,8 @@ public class PouringScene : BasePanel {
     /// </summary>
     public void InitializeArray() {
         int index = 0;
-        foreach (string icingKey in Singleton<GameManager>.Instance.milkshake_flavorsList.Keys) {
-            if (!Singleton<GameManager>.Instance.milkshake_flavorsList[icingKey].isLocked) {
+        foreach (string flavorKey in Singleton<GameManager>.Instance.milkshake_flavorsList.Keys) {
+            if (!Singleton<GameManager>.Instance.milkshake_flavorsList[flavorKey].isLocked) {
                 flavors[index].transform.GetChild(0).gameObject.SetActive(false);
             }
             index++;
