@@ -136,13 +136,13 @@ public class Decoration : BasePanel
         {
             Singleton<SoundManager>.Instance.PlayButtonClickSound();
             // RewardUser runs on a completed ad. ShowTryLaterPopUp runs otherwise.
-            MRUtilities.Instance.ShowVideoAd(new MRUtilities.RewardedVideoAction(RewardUser), new MRUtilities.RewardedVideoAction(ShowTryLaterPopUp));
+            MRUtilities.Instance.ShowVideoAd(RewardUser, ShowTryLaterPopUp);
         }
         else
         {
             Singleton<SoundManager>.Instance.PlayChimeOneSound();
             ShowParticles();
-            strawTxt.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("straws/" + item.name); ;
+            strawTxt.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("straws/" + item.name);
             strawTxt.GetComponent<TweenScale>().ResetToBeginning();
             strawTxt.GetComponent<TweenScale>().PlayForward();
             strawTxt.SetActive(true);
@@ -158,13 +158,13 @@ public class Decoration : BasePanel
         {
 
             Singleton<SoundManager>.Instance.PlayButtonClickSound();
-            MRUtilities.Instance.ShowVideoAd(new MRUtilities.RewardedVideoAction(RewardUser), new MRUtilities.RewardedVideoAction(ShowTryLaterPopUp));
+            MRUtilities.Instance.ShowVideoAd(RewardUser, ShowTryLaterPopUp);
         }
         else
         {
             Singleton<SoundManager>.Instance.PlayChimeOneSound();
             ShowParticles();
-            lollyTxt.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("adons/" + item.name); ;
+            lollyTxt.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("adons/" + item.name);
             lollyTxt.GetComponent<TweenScale>().ResetToBeginning();
             lollyTxt.GetComponent<TweenScale>().PlayForward();
             lollyTxt.SetActive(true);
@@ -179,13 +179,13 @@ public class Decoration : BasePanel
         {
 
             Singleton<SoundManager>.Instance.PlayButtonClickSound();
-            MRUtilities.Instance.ShowVideoAd(new MRUtilities.RewardedVideoAction(RewardUser), new MRUtilities.RewardedVideoAction(ShowTryLaterPopUp));
+            MRUtilities.Instance.ShowVideoAd(RewardUser, ShowTryLaterPopUp);
         }
         else
         {
             Singleton<SoundManager>.Instance.PlayChimeOneSound();
             ShowParticles();
-            adonTxt.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("sprinkles/" + item.name); ;
+            adonTxt.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("sprinkles/" + item.name);
             // Sprinkles stack: each click adds a new clone of adonTxt under its parent, unlike the
             // other types, which replace a single texture.
             itemClone = NGUITools.AddChild(adonTxt.transform.parent.gameObject, adonTxt);
@@ -206,7 +206,7 @@ public class Decoration : BasePanel
         {
 
             Singleton<SoundManager>.Instance.PlayButtonClickSound();
-            MRUtilities.Instance.ShowVideoAd(new MRUtilities.RewardedVideoAction(RewardUser), new MRUtilities.RewardedVideoAction(ShowTryLaterPopUp));
+            MRUtilities.Instance.ShowVideoAd(RewardUser, ShowTryLaterPopUp);
         }
         else
         {
