@@ -7,13 +7,13 @@ public class BaseItem : MonoBehaviour {
     public string id;
     public string itemName;
 
-    public BaseItem.CurrencyType currencyType;
+    public CurrencyType currencyType;
 
     public float price;
 
     #region Constructor
     public BaseItem() { }
-    public BaseItem(string id, string itemName, BaseItem.CurrencyType currencyType,
+    public BaseItem(string id, string itemName, CurrencyType currencyType,
                     float price, bool isLocked) {
         this.id = id;
         this.itemName = itemName;
