@@ -9,10 +9,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, played through the example's scene with its typed lines.
+/// One test for each thing the game does, played through the example's scene with its typed lines.
 /// Each starts from a clean engine and empty PlayerPrefs.
 /// </summary>
-public class JobTests : IDisposable {
+public class GameTests : IDisposable {
     static readonly string[] ToBlender = { "tap PlayBtn", "drag Jug Machine", "wait 20", "drag Bottle Machine", "wait 4" };
     static readonly string[] ToPouring = ToBlender.Concat(new[] { "tap OnBtn", "wait 6", "tap OffBtn", "tap NextBtn", "drag MilkTool Glass", "wait 9" }).ToArray();
     static readonly string[] ToIcing = ToPouring.Concat(new[] { "tap TopBar/2", "drag Bottle Glass", "wait 4", "stir Spoon 3.2", "tap NextBtn" }).ToArray();
@@ -22,7 +22,7 @@ public class JobTests : IDisposable {
     readonly StringWriter printed = new StringWriter();
     Game game;
 
-    public JobTests() {
+    public GameTests() {
         PlayerPrefs.DeleteAll();
         MRUtilities.videoCompletes = false;
         Console.SetOut(printed);
